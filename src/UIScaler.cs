@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIScaler : MonoBehaviour {
+
+	private Text text;
+
+	void Start()
+	{
+		// Font size is 10% of the screen width, e.g. 1080 px gives 108.
+		int fontSize = (int)(0.1f * Screen.width);
+		text = GetComponent<Text> ();
+		text.fontSize = fontSize;
+	}
+}
