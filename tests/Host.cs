@@ -28,14 +28,14 @@ public abstract class HostTest : IDisposable
         File.WriteAllText(Path.Combine(folder, "game", file), text);
     }
 
-    protected static GameObject Node(string name, GameObject parent = null)
+    public static GameObject Node(string name, GameObject parent = null)
     {
         var go = new GameObject(name, typeof(RectTransform));
         if (parent != null) go.transform.SetParent(parent.transform);
         return go;
     }
 
-    protected static T Node<T>(string name, GameObject parent = null) where T : Component
+    public static T Node<T>(string name, GameObject parent = null) where T : Component
     {
         return Node(name, parent).AddComponent<T>();
     }
