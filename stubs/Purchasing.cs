@@ -1,6 +1,6 @@
 // Stand-in for Unity Purchasing, a billing service that is not rebuilt here. Initialize hands the
 // listener a controller with the products the builder added; every purchase answers unpaid through
-// OnPurchaseFailed. Nothing here grants a purchase: only a test may, by calling ProcessPurchase.
+// OnPurchaseFailed in the next frame. Nothing here grants a purchase: only a test may, by calling ProcessPurchase.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -96,6 +96,7 @@ namespace UnityEngine.Purchasing
         {
             var controller = new Controller(listener);
             controller.products.all.AddRange(builder.definitions.Select(d => new Product(d)));
+            Debug.Log("Billing: " + string.Join(", ", builder.definitions.Select(d => d.id)));
             listener.OnInitialized(controller, controller);
         }
 
@@ -108,7 +109,7 @@ namespace UnityEngine.Purchasing
             public void InitiatePurchase(Product product)
             {
                 Debug.Log("Billing: " + product.definition.id + " not paid");
-                listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                EngineHost.nextFrame.Add(() => listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined));
             }
 
             public T GetExtension<T>() { return default(T); }

@@ -56,6 +56,7 @@ public class BattleTests : HostTest
         Assert.Equal(1, game.currentKills);
         Assert.Equal(1f / 3, game.KillProgress.fillAmount, 3);
         Assert.Equal("3", game.goldCollected[0].text);
+        Assert.Equal(game.itemloots.ToString(), game.lootsCollected[0].text);
 
         WinLevel();
         Assert.Equal(3, game.currentTotal);
@@ -174,12 +175,12 @@ public class BattleTests : HostTest
         fire.PointerDown();
         move.PointerDown();
         scene.Monsters[0].GetComponent<AI>().stunned = true;
-        scene.Monsters[0].transform.position = new Vector3(0, 0, 5);
+        scene.Monsters[0].transform.position = new Vector3(5, 0, 0);
         aim.PointerDown();
-        EngineHost.Frames(2);
+        EngineHost.Frames(4);
         Assert.True(CrossPlatformInputManager.GetButton("Fire1") && CrossPlatformInputManager.GetButton("Move") && CrossPlatformInputManager.GetButton("Aim"));
         Assert.True(scene.Hero.GetComponent<CharCombat>().Attack);
-        Assert.Equal(0f, scene.Hero.transform.eulerAngles.y, 0);
+        Assert.Equal(90f, scene.Hero.transform.eulerAngles.y, 0);
         fire.PointerUp();
         move.PointerUp();
         aim.PointerUp();

@@ -250,8 +250,13 @@ public class CombatTests : HostTest
         EngineHost.Seconds(0.2f);
         float toMonster = Mathf.Atan2(monster.transform.position.x, monster.transform.position.z) * Mathf.Rad2Deg;
         Assert.Equal((toMonster + 360) % 360, turret.transform.eulerAngles.y, 0);
+        var third = new GameObject("Third") { tag = "Enemy", transform = { position = new Vector3(0, 0, -5) } }.AddComponent<Collider>();
+        turret.SendMessage("OnTriggerEnter", third);
         turret.SendMessage("OnTriggerExit", monster.GetComponent<Collider>());
         EngineHost.Frame();
+        Assert.Equal(180f, turret.transform.eulerAngles.y, 1);
+        Object.Destroy(third.gameObject);
+        EngineHost.Frames(2);
         float idle = turret.transform.eulerAngles.y;
         EngineHost.Frame();
         Assert.Equal(idle + 0.25f, turret.transform.eulerAngles.y, 2);

@@ -248,26 +248,29 @@ public class InventoryTests : HostTest
     [Fact]
     public void GeneratedItemsFollowTheirCategory()
     {
-        string[] gearStats = { "health", "mana" };
-        for (int n = 0; n < 300; n++)
+        // The stat every item of a category carries, and its range.
+        var main = new System.Func<item, float>[] { i => i.mana, i => i.health, i => i.goldPerKill, i => i.reloadSpeed, i => i.health, i => i.mana, i => i.moveSpeed, i => i.projectileDamage };
+        var low = new[] { 50, 50, 1, 0.1f, 50, 75, 0.1f, 30 };
+        var high = new[] { 154, 154, 3, 0.5f, 154, 299, 0.3f, 94 };
+        var nameCategory = new Dictionary<string, int>();
+        for (int n = 0; n < 400; n++)
         {
-            item generated = ItemGenerator.generate();
-            Assert.InRange(generated.durability, 5, 9);
-            Assert.InRange(generated.category, 0, 7);
-            Assert.False(string.IsNullOrEmpty(generated.name));
-            if (generated.category == 7)
-            {
-                Assert.InRange(generated.projectileElementalIndex, 1, 3);
-                Assert.Equal(0f, generated.health);
-            }
-            else Assert.Equal(0, generated.projectileElementalIndex);
-            if (generated.category == 0) Assert.InRange(generated.mana, 50, 154);
-            if (generated.category == 6) Assert.InRange(generated.moveSpeed, 0.1f, 0.3f);
-            string description = ItemGenerator.generateDescription(generated);
-            Assert.EndsWith("\n\nDurability: " + generated.durability, description);
-            Assert.Equal(generated.health > 0, description.Contains("Increase Health by: "));
-            Assert.Equal(generated.impactNovaChance > 0, description.Contains("Nova Damage: "));
+            item g = ItemGenerator.generate();
+            Assert.InRange(g.durability, 5, 9);
+            Assert.InRange(main[g.category](g), low[g.category], high[g.category]);
+            Assert.Equal(g.category, nameCategory.TryGetValue(g.name, out int seen) ? seen : (nameCategory[g.name] = g.category));
+            Assert.Equal(g.category == 7, g.projectileElementalIndex > 0);
+            bool[] listed = { g.health > 0, g.mana > 0, g.def1 > 0, g.def2 > 0, g.def3 > 0, g.healPerSec > 0, g.healPerHit > 0,
+                g.healPerKill > 0, g.manaPerSec > 0, g.manaPerHit > 0, g.manaPerKill > 0, g.goldPerKill > 0, g.dropChance > 0,
+                g.moveSpeed > 0, g.attackSpeed > 0, g.attackVolley > 0, g.reloadSpeed > 0, g.projectileElementalIndex > 0,
+                g.projectileDamage > 0, g.projectileConsumeMana > 0, g.projectileGenerateMana > 0, g.projectilePiercing > 0,
+                g.projectileSplit > 1, g.impactNovaChance > 0, g.impactNovaChance > 0, g.impactStunChance > 0,
+                g.impactSlowChance > 0, g.impactBurnChance > 0, g.impactBurnChance > 0 };
+            string description = ItemGenerator.generateDescription(g);
+            Assert.EndsWith("\n\nDurability: " + g.durability, description);
+            Assert.Equal(listed.Count(b => b) + 1, description.Split('\n').Count(line => line.Length > 0));
         }
+        Assert.Equal(8, nameCategory.Values.Distinct().Count());
     }
 
     [Fact]

@@ -1,7 +1,7 @@
 // Stand-in for the Unity player loop (not Unity itself): the one entry that the host's part (the
 // example and the tests) calls to run frames at a fixed step. Per frame: Start (also an
 // IEnumerator Start) before a script's first Update, FixedUpdate and the rigidbodies' moves, Update,
-// coroutines, due destroys with OnDestroy, then a pending scene load. It also clones hierarchies
+// coroutines, the outside services' answers, due destroys with OnDestroy, then a pending scene load. It also clones hierarchies
 // for Instantiate and finds messages by name.
 using System;
 using System.Collections;
@@ -22,6 +22,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<KeyValuePair<Object, float>> delayedDestroys = new List<KeyValuePair<Object, float>>();
         internal static int pendingScene = -1;
+        internal static readonly List<Action> nextFrame = new List<Action>();
         static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
 
         // Empties the scene and every stand-in's state, PlayerPrefs included.
@@ -30,12 +31,15 @@ namespace UnityEngine
             objects.Clear();
             coroutines.Clear();
             delayedDestroys.Clear();
+            nextFrame.Clear();
             log.Clear();
             pendingScene = -1;
             SceneManager.activeIndex = 0;
             Time.time = 0;
             Time.deltaTime = 0;
             Time.timeScale = 1;
+            Screen.width = 1080;
+            Screen.height = 1920;
             Input.Clear();
             UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.Clear();
             ChartboostSDK.Chartboost.Clear();
@@ -94,6 +98,9 @@ namespace UnityEngine
                 else Advance(co);
             }
             coroutines.RemoveAll(c => c.done);
+            List<Action> answers = nextFrame.ToList();
+            nextFrame.Clear();
+            foreach (Action answer in answers) answer();
 
             var due = delayedDestroys.Where(p => p.Value <= Time.time).ToList();
             delayedDestroys.RemoveAll(due.Contains);
