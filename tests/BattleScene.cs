@@ -104,9 +104,9 @@ public class BattleScene
         GameObject bar = Node("HealthBar", body);
         health.HBComponent = bar.AddComponent<healthbar>();
         health.HBComponent.FloatingNumber = floating;
-        health.HBComponent.waterElement = new Color(0, 0, 1);
-        health.HBComponent.fireElement = new Color(1, 0, 0);
-        health.HBComponent.earthElement = new Color(0, 1, 0);
+        health.HBComponent.waterElement = new Color(0, 0, 1, 1);
+        health.HBComponent.fireElement = new Color(1, 0, 0, 1);
+        health.HBComponent.earthElement = new Color(0, 1, 0, 1);
         health.healthBar = Node<Image>("Fill", bar);
         Node<Image>("Tint", bar);
         return body;

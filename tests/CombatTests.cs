@@ -128,7 +128,7 @@ public class CombatTests : HostTest
         Assert.Equal(0.55f, health.healthBar.fillAmount, 3);
         Text number = health.HBComponent.transform.GetChild(2).GetComponent<Text>();
         Assert.Equal("-45", number.text);
-        Assert.Equal(new Color(0, 0, 1), number.color);
+        Assert.Equal(new Color(0, 0, 1, 1), number.color);
         Assert.Equal(203f, hero.GetComponent<CharCombat>().CurrentMana);
         Assert.Equal(0.902f, scene.game.HealthBar.fillAmount, 3);
         EngineHost.Seconds(1.1f);
@@ -281,7 +281,7 @@ public class CombatTests : HostTest
         Assert.Equal(0.99f, health.healthBar.fillAmount, 3);
         health.applyDamage(20, 3);
         Assert.Equal(0.89f, health.healthBar.fillAmount, 3);
-        Assert.Equal(new Color(1, 0, 0), health.HBComponent.transform.GetChild(1).GetComponent<Image>().color);
+        Assert.Equal(new Color(1, 0, 0, 1), health.HBComponent.transform.GetChild(1).GetComponent<Image>().color);
     }
 
     [Fact]

@@ -24,10 +24,9 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 1080;
-        public static int height = 1920;
     }
 
-    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, OSXPlayer }
+    public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, OSXPlayer }
 
     public static class Application
     {
@@ -187,10 +186,7 @@ namespace UnityEngine
 
     public class Canvas : Behaviour { }
 
-    public class Collider : Behaviour
-    {
-        public bool isTrigger;
-    }
+    public class Collider : Behaviour { }
 
     public class Collision
     {

@@ -39,7 +39,6 @@ namespace UnityEngine
             Time.deltaTime = 0;
             Time.timeScale = 1;
             Screen.width = 1080;
-            Screen.height = 1920;
             Input.Clear();
             UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.Clear();
             ChartboostSDK.Chartboost.Clear();

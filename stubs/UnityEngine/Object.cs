@@ -232,7 +232,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return children[index]; }
         public Transform FindChild(string childName) { return children.FirstOrDefault(c => c.name == childName); }
-        public Transform Find(string childName) { return FindChild(childName); }
 
         // A UI object's transform is a RectTransform: adding a UI graphic swaps it in place.
         internal RectTransform ToRect()
