@@ -1,8 +1,8 @@
 // Stand-in for the Unity player loop (not Unity itself): the one entry that the host's part (the
 // example and the tests) calls to run frames at a fixed step. Per frame: Start (also an
-// IEnumerator Start) before a script's first Update, FixedUpdate and the rigidbodies' moves, Update,
-// coroutines, the outside services' answers, due destroys with OnDestroy, then a pending scene load. It also clones hierarchies
-// for Instantiate and finds messages by name.
+// IEnumerator Start) before a script's first Update, FixedUpdate and the rigidbodies' moves,
+// Update, coroutines, the outside services' answers, due destroys with OnDestroy, then a pending
+// scene load. It also clones hierarchies for Instantiate and finds messages by name.
 using System;
 using System.Collections;
 using System.Collections.Generic;
