@@ -84,10 +84,9 @@ namespace UnityEngine
 
             if (Time.deltaTime > 0)
             {
-                Time.fixedDeltaTime = Time.deltaTime;
                 Each("FixedUpdate");
                 foreach (Rigidbody body in ActiveObjects().SelectMany(o => o.components).OfType<Rigidbody>().ToList())
-                    body.transform.position += body.velocity * Time.fixedDeltaTime;
+                    body.transform.position += body.velocity * Time.deltaTime;
             }
             Each("Update");
 
