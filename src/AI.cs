@@ -146,10 +146,10 @@ public class AI : MonoBehaviour
                     attackMode = true;
                 }                
             }
-            else
+            else if (currentWaypoint < WS.waypoints.Length)
             {
                 // Post-increment: the first arrival takes waypoints[0] again, so the index runs
-                // one step ahead of the target.
+                // one step ahead of the target; the last waypoint stays the target.
                 TargetPlayer = WS.waypoints[currentWaypoint++];
             }
         }

@@ -139,10 +139,9 @@ public class CharHealth : MonoBehaviour
 
     public void applyDamage(float damage, int elementalIndex)
     {
-        // Flat armor per element: 10 damage against 3 armor deals 7; damage below armor deals 1,
-        // while equal damage deals 0.
+        // Flat armor per element: 10 damage against 3 armor deals 7; damage at or below armor deals 1.
         float finalDamage = damage - ElementalArmor[elementalIndex];
-        if (damage < ElementalArmor[elementalIndex])
+        if (damage <= ElementalArmor[elementalIndex])
         {
             finalDamage = 1;
         }
@@ -166,7 +165,7 @@ public class CharHealth : MonoBehaviour
         else
         {
             GS.DisplayHitScreen();
-            GS.displayDamageReceived(elementalIndex, damage);
+            GS.displayDamageReceived(elementalIndex, finalDamage);
         }
         if (!isDead)
         {

@@ -14,8 +14,6 @@ public class Init : MonoBehaviour {
         int invasionTime = CheckInvasionTime();
         CheckShopRefreshTime();
         NativeToolkit.ClearAllLocalNotifications();
-        // Reminder at the next invasion; delay is 360 minus elapsed minutes, which goes to zero or
-        // below when an invasion just restarted and the return value is the old count.
         NativeToolkit.ScheduleLocalNotification("", "Monsters are invading the village. Come save us!",1, 360-invasionTime, "default_sound", false, "ic_notification", "ic_notification_large");
         NativeToolkit.ScheduleLocalNotification("", "New items are waiting to be discovered. Play now!",2, 1440, "default_sound", false, "ic_notification", "ic_notification_large");
         NativeToolkit.ScheduleLocalNotification("", "Help us defeat the army of the dead!",3, 2880, "default_sound", false, "ic_notification", "ic_notification_large");
@@ -47,6 +45,7 @@ public class Init : MonoBehaviour {
         {
             PlayerPrefs.SetInt("UnderAttack", 0);
             PlayerPrefs.SetString("InvasionTime", DateTime.Now.ToBinary().ToString());
+            minus = 0;
         }
         return minus;
     }

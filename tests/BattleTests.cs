@@ -274,13 +274,15 @@ public class BattleTests : HostTest
         Begin(true);
         GameObject monster = scene.Monsters[0];
         var visited = new List<int>();
-        for (int n = 0; n < 800 && visited.Count < 2; n++)
+        for (int n = 0; n < 1600 && visited.Count < 3; n++)
         {
             EngineHost.Frame();
             int near = System.Array.FindIndex(scene.waypoints.waypoints, w => (w.position - monster.transform.position).magnitude < 0.6f);
             if (near >= 0 && !visited.Contains(near)) visited.Add(near);
         }
-        Assert.Equal(new[] { 0, 1 }, visited);
+        Assert.Equal(new[] { 0, 1, 2 }, visited);
+        EngineHost.Seconds(1);
+        Assert.True((scene.waypoints.waypoints[2].position - monster.transform.position).magnitude < 0.6f);
     }
 
     [Fact]

@@ -27,6 +27,7 @@ public class CombatTests : HostTest
         gem.impactBurnDamage = 30;
         item ring = Item("Ring", 3, 1);
         ring.manaPerSec = 10;
+        ring.def1 = 12;
         ring.healPerHit = 2;
         ring.manaPerHit = 3;
         ring.healPerKill = 20;
@@ -110,7 +111,7 @@ public class CombatTests : HostTest
     public void HitsDamageThroughArmorAndRewardThePlayer()
     {
         Begin();
-        hero.GetComponent<CharHealth>().applyDamage(100, 0);
+        hero.GetComponent<CharHealth>().applyDamage(112, 1);
         EngineHost.Frame();
         Assert.Equal(0.35f, scene.game.hitScreen.color.a, 1);
         Assert.Contains("-100", Floating());
@@ -276,11 +277,11 @@ public class CombatTests : HostTest
 
         CharHealth health = monster.GetComponent<CharHealth>();
         health.applyDamage(5, 1);
-        Assert.Equal(1f, health.healthBar.fillAmount);
-        health.applyDamage(3, 1);
         Assert.Equal(0.99f, health.healthBar.fillAmount, 3);
+        health.applyDamage(3, 1);
+        Assert.Equal(0.98f, health.healthBar.fillAmount, 3);
         health.applyDamage(20, 3);
-        Assert.Equal(0.89f, health.healthBar.fillAmount, 3);
+        Assert.Equal(0.88f, health.healthBar.fillAmount, 3);
         Assert.Equal(new Color(1, 0, 0, 1), health.HBComponent.transform.GetChild(1).GetComponent<Image>().color);
     }
 

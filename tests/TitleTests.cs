@@ -100,7 +100,7 @@ public class TitleTests : HostTest
         Assert.True((DateTime.Now - DateTime.FromBinary(long.Parse(PlayerPrefs.GetString("RefreshTime")))).TotalMinutes < 1);
         Assert.NotEqual(stock.Select(i => i.name + i.price), Inventory.loadVendorItems().Select(i => i.name + i.price));
         Assert.Equal(3, NativeToolkit.notifications.Count);
-        Assert.StartsWith("Notification 1 in -40 min", NativeToolkit.notifications[0]);
+        Assert.StartsWith("Notification 1 in 360 min", NativeToolkit.notifications[0]);
     }
 
     [Fact]
