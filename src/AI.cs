@@ -175,7 +175,7 @@ public class AI : MonoBehaviour
                 movable = false;
                 TargetPos = TargetPlayer.position;
             }
-            else if(ChargeCooldown > 2 && targetDiff.sqrMagnitude>0.5f)
+            else if(ChargeCooldown > 2 && ChargeCooldown <= 3 && targetDiff.sqrMagnitude>0.5f)
             {
                 ischarged = true;
                 movable = true;

@@ -209,9 +209,8 @@ public class CharCombat : MonoBehaviour
         
         
         float manaCost = projectileProperties[selectedLoadout].consumeMana;
-        // Must have strictly more mana than the cost; otherwise one loadout-0 shot fires at no
-        // cost.
-        if (CurrentMana > manaCost)
+        // Must have at least the cost in mana; otherwise one loadout-0 shot fires at no cost.
+        if (CurrentMana >= manaCost)
         {
             CurrentMana -= manaCost;
             CurrentMana += projectileProperties[selectedLoadout].generateMana;

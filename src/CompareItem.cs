@@ -48,9 +48,9 @@ public class CompareItem : MonoBehaviour {
 	/// </summary>
 	Sprite getBGImage(item Item){
 		int returnValue = 0;
-		if(Item.projectileElementalIndex == 1 || (Item.def1 > 0 && Item.def2 == 0 && Item.def3 == 0)) returnValue = 1;
-		else if(Item.projectileElementalIndex == 2 || (Item.def1 == 0 && Item.def2 > 0 && Item.def3 == 0)) returnValue = 2;
-		else if(Item.projectileElementalIndex == 3 || (Item.def1 == 0 && Item.def2 == 0 && Item.def3 > 0)) returnValue = 3;
+		if(Item.projectileElementalIndex == 1 || (Item.projectileElementalIndex == 0 && Item.def1 > 0 && Item.def2 == 0 && Item.def3 == 0)) returnValue = 1;
+		else if(Item.projectileElementalIndex == 2 || (Item.projectileElementalIndex == 0 && Item.def1 == 0 && Item.def2 > 0 && Item.def3 == 0)) returnValue = 2;
+		else if(Item.projectileElementalIndex == 3 || (Item.projectileElementalIndex == 0 && Item.def1 == 0 && Item.def2 == 0 && Item.def3 > 0)) returnValue = 3;
 		return elementSpriteBG [returnValue];
 	}
 	/// <summary>

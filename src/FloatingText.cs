@@ -39,7 +39,7 @@ public class FloatingText : MonoBehaviour {
 
 		}
 		if (state == 1) {
-			currentScale = Mathf.Lerp (defaultScale * animateScale, defaultScale, lerp * 5f);
+			currentScale = Mathf.Lerp (defaultScale * animateScale, defaultScale, (lerp - 0.1f) * 5f);
 			if (lerp * 5f > 1.5f)
 				state = 2;
 

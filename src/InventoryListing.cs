@@ -145,8 +145,10 @@ public class InventoryListing : MonoBehaviour
         if (currentlySelectedCategory != itemCategory)
         {
             currentlySelectedCategory = itemCategory;
-            // Only valid for 0 to sortButtons.Length-1, so 99 must never reach this branch.
-            sortButtons[itemCategory].transform.GetChild(0).GetComponent<Image>().color = Color.red;
+            // Only categories 0 to sortButtons.Length-1 have a button to mark; 99 must never reach
+            // this branch.
+            if (itemCategory < sortButtons.Length)
+                sortButtons[itemCategory].transform.GetChild(0).GetComponent<Image>().color = Color.red;
         }
         else
         {
@@ -394,7 +396,7 @@ public class InventoryListing : MonoBehaviour
         // checkConnection ends.
         if (!FetchingAds)
         {
-            if (PlayerPrefs.GetInt("playerLoot") > 0)
+            if (PlayerPrefs.GetInt("playerLoot") > 0 && items.Count < 100)
             {
                 connectionPanel.SetActive(true);
                 StartCoroutine("checkConnection", 1);
@@ -432,6 +434,7 @@ public class InventoryListing : MonoBehaviour
             PlayerPrefs.SetInt("playerToken", PlayerPrefs.GetInt("playerToken") - 1);
             PlayerPrefs.Save();
             repairTokenButtonText.text = "Use Token (" + PlayerPrefs.GetInt("playerToken") + " left)";
+            refreshTokenButtonText.text = "Use Token (" + PlayerPrefs.GetInt("playerToken") + " left)";
 
             items[currentlySelectedItem].durability += 2;
             Inventory.saveToInventory(items);
@@ -450,6 +453,7 @@ public class InventoryListing : MonoBehaviour
         {
             PlayerPrefs.SetInt("playerToken", PlayerPrefs.GetInt("playerToken") - 1);
             PlayerPrefs.Save();
+            repairTokenButtonText.text = "Use Token (" + PlayerPrefs.GetInt("playerToken") + " left)";
             refreshTokenButtonText.text = "Use Token (" + PlayerPrefs.GetInt("playerToken") + " left)";
 
             IVendor.RefreshNewItem();
@@ -631,18 +635,18 @@ public class InventoryListing : MonoBehaviour
     private Sprite getBGImage(item Item)
     {
         int temp = 0;
-        if (Item.projectileElementalIndex == 1 || (Item.def1 > 0 && Item.def2 == 0 && Item.def3 == 0))
+        if (Item.projectileElementalIndex == 1 || (Item.projectileElementalIndex == 0 && Item.def1 > 0 && Item.def2 == 0 && Item.def3 == 0))
         {
             temp = 1;
         }
         else
-        if (Item.projectileElementalIndex == 2 || (Item.def1 == 0 && Item.def2 > 0 && Item.def3 == 0))
+        if (Item.projectileElementalIndex == 2 || (Item.projectileElementalIndex == 0 && Item.def1 == 0 && Item.def2 > 0 && Item.def3 == 0))
         {
             temp = 2;
         }
 
         else
-        if (Item.projectileElementalIndex == 3 || (Item.def1 == 0 && Item.def2 == 0 && Item.def3 > 0))
+        if (Item.projectileElementalIndex == 3 || (Item.projectileElementalIndex == 0 && Item.def1 == 0 && Item.def2 == 0 && Item.def3 > 0))
         {
             temp = 3;
         }

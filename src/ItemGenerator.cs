@@ -296,7 +296,7 @@ public class ItemGenerator
                     // Multi-shot gems swap the earlier damage roll for a lower one (30..54) with
                     // higher accuracy, so the split total does not simply multiply the single-shot
                     // damage.
-                    if(multiShots > 1)
+                    if(multiShots > 1 && enemies == 0)
                     {
                         Item.projectileAccuracy = 0.95f;
                         Item.projectileDamage = Random.Range(30, 55);

@@ -137,9 +137,9 @@ public class ItemVendor : MonoBehaviour
         int index = 0;
         // Gem element wins; otherwise a single non-zero defense type picks the background, and
         // mixed or no defenses use index 0.
-        if (Item.projectileElementalIndex == 1 || (Item.def1 > 0 && Item.def2 == 0 && Item.def3 == 0)) {index = 1;}
-        else if(Item.projectileElementalIndex == 2 || (Item.def1 == 0 && Item.def2 > 0 && Item.def3 == 0)) { index = 2; }
-        else if (Item.projectileElementalIndex == 3 || (Item.def1 == 0 && Item.def2 == 0 && Item.def3 > 0)) { index = 3; }
+        if (Item.projectileElementalIndex == 1 || (Item.projectileElementalIndex == 0 && Item.def1 > 0 && Item.def2 == 0 && Item.def3 == 0)) {index = 1;}
+        else if(Item.projectileElementalIndex == 2 || (Item.projectileElementalIndex == 0 && Item.def1 == 0 && Item.def2 > 0 && Item.def3 == 0)) { index = 2; }
+        else if (Item.projectileElementalIndex == 3 || (Item.projectileElementalIndex == 0 && Item.def1 == 0 && Item.def2 == 0 && Item.def3 > 0)) { index = 3; }
 
         return elementSpriteBG[index];
     }
@@ -148,6 +148,10 @@ public class ItemVendor : MonoBehaviour
     {
         item Item = VendorItems[selectedItemIndex];
 
+        if (inventoryComponent.items.Count >= 100)
+        {
+            return;
+        }
         if (PlayerPrefs.GetInt("playerGold") >= Item.price)
         {
             PlayerPrefs.SetInt("playerGold", PlayerPrefs.GetInt("playerGold") - Item.price);

@@ -65,10 +65,16 @@ public class httpGet : MonoBehaviour {
 		}
 
 
+		int remoteVersion = 0;
+		if (pass == 1 && !int.TryParse (Version.text, out remoteVersion))
+		{
+			pass = 0;
+		}
+
 		if (pass == 1) 
 		{
 			// if outdatted
-			if (CurrentVersion < int.Parse (Version.text))
+			if (CurrentVersion < remoteVersion)
 			{
 				httpPanel.SetActive (true);
 				downloadButton.SetActive (true);

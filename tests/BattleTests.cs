@@ -238,6 +238,21 @@ public class BattleTests : HostTest
     }
 
     [Fact]
+    public void BlockedChargeEndsAfterItsDash()
+    {
+        scene = new BattleScene();
+        scene.monster.charging = true;
+        scene.monster.chargeInterval = 0.5f;
+        EngineHost.Frame();
+        GameObject monster = scene.Monsters[0];
+        EngineHost.Seconds(0.6f);
+        Vector3 blocked = monster.transform.position;
+        for (int n = 0; n < 150; n++) { monster.transform.position = blocked; EngineHost.Frame(); }
+        monster.SendMessage("OnCollisionEnter", new Collision(scene.Hero.GetComponent<Collider>()));
+        Assert.False(scene.Hero.GetComponent<PlayerControls>().stunned);
+    }
+
+    [Fact]
     public void MonsterStunSlowRespawnAndDeath()
     {
         Begin();

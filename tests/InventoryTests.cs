@@ -118,6 +118,11 @@ public class InventoryTests : HostTest
         Assert.Equal(0, Inventory.loadFromInventory()[5].equipped);
         Assert.Contains("Total Health: 1000", listing.playerProfile.text);
         Assert.True(listing.equipButton.activeSelf);
+
+        listing.listInventory(0);
+        listing.popupWindow(4);
+        screen.popupButtons.unEquipItem();
+        Assert.Equal(new[] { "Gem Two", "Gem" }, Enumerable.Range(0, screen.VisibleRows).Select(screen.Name));
     }
 
     [Fact]
@@ -174,6 +179,15 @@ public class InventoryTests : HostTest
         Assert.False(screen.listing.connectionPanel.activeSelf);
         Assert.False(screen.listing.lootWindow.activeSelf);
         Assert.Equal(3, Inventory.loadFromInventory().Count);
+
+        PlayerPrefs.SetInt("playerLoot", 2);
+        Inventory.saveToInventory(Enumerable.Range(0, 100).Select(i => Item("Spare", 1)).ToList());
+        screen.listing.listInventory(99);
+        screen.listing.generateItem();
+        EngineHost.Frame();
+        Assert.False(screen.listing.lootWindow.activeSelf);
+        Assert.Equal(2, PlayerPrefs.GetInt("playerLoot"));
+        Assert.Equal(100, Inventory.loadFromInventory().Count);
     }
 
     [Fact]
@@ -260,6 +274,7 @@ public class InventoryTests : HostTest
             Assert.InRange(main[g.category](g), low[g.category], high[g.category]);
             Assert.Equal(g.category, nameCategory.TryGetValue(g.name, out int seen) ? seen : (nameCategory[g.name] = g.category));
             Assert.Equal(g.category == 7, g.projectileElementalIndex > 0);
+            if (g.projectileConsumeMana > 0 && g.projectileSplit == 1) Assert.InRange(g.projectileDamage, 70, 94);
             bool[] listed = { g.health > 0, g.mana > 0, g.def1 > 0, g.def2 > 0, g.def3 > 0, g.healPerSec > 0, g.healPerHit > 0,
                 g.healPerKill > 0, g.manaPerSec > 0, g.manaPerHit > 0, g.manaPerKill > 0, g.goldPerKill > 0, g.dropChance > 0,
                 g.moveSpeed > 0, g.attackSpeed > 0, g.attackVolley > 0, g.reloadSpeed > 0, g.projectileElementalIndex > 0,

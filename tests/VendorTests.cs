@@ -67,6 +67,14 @@ public class VendorTests : HostTest
         Assert.Equal(stock[0].name, screen.Name(0));
         Assert.False(vendor.vendorCard.activeSelf);
 
+        Inventory.saveToInventory(Enumerable.Range(0, 100).Select(i => Item("Spare", 2)).ToList());
+        screen.listing.listInventory(99);
+        PlayerPrefs.SetInt("playerGold", stock[1].price);
+        screen.vendorRows[0].GetComponent<InventoryButton>().buyItem();
+        Assert.Equal(stock[1].price, PlayerPrefs.GetInt("playerGold"));
+        Assert.Equal(stock.Skip(1).Select(i => i.name + i.price), Stock());
+        Assert.Equal(100, Inventory.loadFromInventory().Count);
+
         screen.vendorButton.closeVendor();
         Assert.False(screen.vendorButton.VendorWindow.activeSelf);
     }
