@@ -135,9 +135,9 @@ public class CharCombat : MonoBehaviour
 
                 if (isPlayer)
                 {
-                    float ReloadProgress = timer / ReloadDelay;
-                    reloadProgress.fillAmount = ReloadProgress;
-                    reloadText.text = Mathf.Round(ReloadProgress * 100) + "%";
+                    float progress = timer / ReloadDelay;
+                    reloadProgress.fillAmount = progress;
+                    reloadText.text = Mathf.Round(progress * 100) + "%";
                     if (!reloadBar.activeInHierarchy)
                     {
                         reloadBar.SetActive(true);

@@ -40,7 +40,7 @@ public class CharHealth : MonoBehaviour
     private bool isPlayer;
     private GameObject player;
 
-    private float playerpHealPerSec;
+    private float playerHealPerSec;
     private float playerHealPerHit;
     private float playerHealPerKill;
     private float playerManaPerHit;
@@ -62,7 +62,7 @@ public class CharHealth : MonoBehaviour
         ElementalArmor = GS.Characters[characterSetting].ElementalArmor;
 
         // Rewards for the player are read from character 0 even on monsters.
-        playerpHealPerSec = GS.Characters[0].HealPerSec;
+        playerHealPerSec = GS.Characters[0].HealPerSec;
         playerHealPerHit = GS.Characters[0].HealPerHit;
         playerHealPerKill = GS.Characters[0].HealPerKill;
         playerManaPerHit = GS.Characters[0].ManaPerHit;
@@ -203,7 +203,7 @@ public class CharHealth : MonoBehaviour
         if (healTimer > 1&&isDead==false&&isPlayer)
         {
             healTimer = 0;
-            currentHealth += playerpHealPerSec;
+            currentHealth += playerHealPerSec;
         }
 
         if (currentHealth > maxHealth)

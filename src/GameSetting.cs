@@ -193,9 +193,9 @@ public class GameSetting : MonoBehaviour {
 		// Notifications are queued and released one at a time, at most one every 0.25 s, so
 		// messages raised together do not overlap.
 		if (notification.Count > 0 && showNotification) {
-			GameObject temp = Instantiate(floatingText, canvas.transform.localPosition + new Vector3(0f,0f,0f), Quaternion.identity) as GameObject;
-			temp.transform.SetParent(canvas.transform);
-			temp.GetComponent<Text>().text = notification[0];
+			GameObject label = Instantiate(floatingText, canvas.transform.localPosition + new Vector3(0f,0f,0f), Quaternion.identity) as GameObject;
+			label.transform.SetParent(canvas.transform);
+			label.GetComponent<Text>().text = notification[0];
 			notification.RemoveAt(0);
 			showNotification = false;
 		}
@@ -222,22 +222,22 @@ public class GameSetting : MonoBehaviour {
 		// every enemy entry can be picked.
 		int enemyIndex = Random.Range(1,Characters.Count);
 
-		GameObject temp = Instantiate (Characters [enemyIndex].CharacterPrefab, getSpawnLocation(), Quaternion.identity) as GameObject;
+		GameObject enemy = Instantiate (Characters [enemyIndex].CharacterPrefab, getSpawnLocation(), Quaternion.identity) as GameObject;
 		// Each enemy component gets the index of its entry in Characters so it can read its own
 		// stats.
-		temp.GetComponent<AI> ().characterSetting = enemyIndex;
-		temp.GetComponent<CharCombat> ().characterSetting = enemyIndex;
-		temp.GetComponent<CharHealth> ().characterSetting = enemyIndex;
+		enemy.GetComponent<AI> ().characterSetting = enemyIndex;
+		enemy.GetComponent<CharCombat> ().characterSetting = enemyIndex;
+		enemy.GetComponent<CharHealth> ().characterSetting = enemyIndex;
 	}
 
 	public void PlayerDie()
 	{
 		gameEnded = true;
 		loseTimer = 0;
-		GameObject[] currentOnScene = GameObject.FindGameObjectsWithTag ("Enemy");
-		foreach (GameObject temp in currentOnScene) {
-			temp.GetComponent<AI> ().isDead = true;
-			temp.GetComponent<CharCombat> ().isDead = true;
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag ("Enemy");
+		foreach (GameObject enemy in enemies) {
+			enemy.GetComponent<AI> ().isDead = true;
+			enemy.GetComponent<CharCombat> ().isDead = true;
 		}
 		if (BaseMap) {
 			PlayerPrefs.SetInt ("UnderAttack", 2);
@@ -296,18 +296,18 @@ public class GameSetting : MonoBehaviour {
 
 	public void displayDamageReceived(int element, float damage)
 	{
-		GameObject temp = Instantiate(damageText, canvas.transform.localPosition + new Vector3(0,30,0), Quaternion.identity) as GameObject;
+		GameObject label = Instantiate(damageText, canvas.transform.localPosition + new Vector3(0,30,0), Quaternion.identity) as GameObject;
 		if (element == 1) {
 			// Each element number has its own text colour. Any other element keeps the prefab's
 			// colour.
-			temp.GetComponent<Text>().color = new Color(.36f,.52f,.88f,100f);
+			label.GetComponent<Text>().color = new Color(.36f,.52f,.88f,100f);
 		} else if (element == 2) {
-			temp.GetComponent<Text>().color = new Color(.86f,.55f,.15f,100f);
+			label.GetComponent<Text>().color = new Color(.86f,.55f,.15f,100f);
 		} else if (element == 3) {
-			temp.GetComponent<Text>().color = new Color(.11f,.69f,.16f,100f);
+			label.GetComponent<Text>().color = new Color(.11f,.69f,.16f,100f);
 		}
-		temp.transform.SetParent(canvas.transform);
-		temp.GetComponent<Text>().text = "-" + damage;
+		label.transform.SetParent(canvas.transform);
+		label.GetComponent<Text>().text = "-" + damage;
 	}
 
 }

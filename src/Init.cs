@@ -31,23 +31,21 @@ public class Init : MonoBehaviour {
         }
         // Dates are stored as DateTime.ToBinary strings, so they keep local-time kind across
         // launches.
-        long temp = Convert.ToInt64(PlayerPrefs.GetString("InvasionTime"));
-
-        DateTime oldDate = DateTime.FromBinary(temp);
+        DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("InvasionTime")));
         
         DateTime currentDate = DateTime.Now;
 
         
         TimeSpan difference = currentDate.Subtract(oldDate);
 
-        int minus = (int)difference.TotalMinutes;
-        if(minus >= 360)
+        int minutesPassed = (int)difference.TotalMinutes;
+        if(minutesPassed >= 360)
         {
             PlayerPrefs.SetInt("UnderAttack", 0);
             PlayerPrefs.SetString("InvasionTime", DateTime.Now.ToBinary().ToString());
-            minus = 0;
+            minutesPassed = 0;
         }
-        return minus;
+        return minutesPassed;
     }
 
     void CheckShopRefreshTime()
@@ -58,17 +56,15 @@ public class Init : MonoBehaviour {
             PlayerPrefs.SetString("RefreshTime", System.DateTime.Now.ToBinary().ToString());
         }
             
-        long temp = Convert.ToInt64(PlayerPrefs.GetString("RefreshTime"));
-        
-        DateTime oldDate = DateTime.FromBinary(temp);
+        DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("RefreshTime")));
         
         DateTime currentDate = DateTime.Now;
         
         TimeSpan difference = currentDate.Subtract(oldDate);
-        int minus = (int)difference.TotalMinutes;
+        int minutesPassed = (int)difference.TotalMinutes;
         
         // The shop restocks at most hourly.
-        if (minus >= 60)
+        if (minutesPassed >= 60)
         {
             Inventory.NewVendorList();
             PlayerPrefs.SetString("RefreshTime", DateTime.Now.ToBinary().ToString());

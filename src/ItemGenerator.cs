@@ -50,14 +50,14 @@ public class ItemGenerator
         switch (itemType)
         {
             case 0: //HEADS
-                string[] murobaNames = new string[44] {"Royal Ascot", "Old School Akubra", "Ayam", "Hunting Balaclava", "Balmoral Bonnet", "long Barretina", "A Beanie", "Black Bearskin", "Medieval Beret", "Bicorne",
+                string[] headNames = new string[44] {"Royal Ascot", "Old School Akubra", "Ayam", "Hunting Balaclava", "Balmoral Bonnet", "long Barretina", "A Beanie", "Black Bearskin", "Medieval Beret", "Bicorne",
                     "Grey Biretta", "Boater", "Boonie", "Boudoir Hat", "A Breton", "Red Busby", "Smokey Bear Hat", "Campaign Hat", "Capirote", "Capotain",
                     "Cappello Romano", "Tanjak", "Tengkolok Raja", "Serban", "Cartwheel Hat", "casquette", "Caubeen", "Chengziguan", "Chilote Cap", "A Chullo",
                     "Straw Chupalla", "Songkok Melayu", "Kopiah Putih", "Sou'wester", "Umbrella Hat", "Worn Ushanka", "Tyrolean Hat", "Tudor Bonnet", "Tubeteika", "Tricorne",
                     "Trilby", "Beaver Hat", "Sun Hat", "Stetson"};
                 // Name arrays are declared with a fixed size of 44, so adding or removing a name
                 // without changing the size does not compile.
-                Item.name = murobaNames[Random.Range(0, murobaNames.Length)];
+                Item.name = headNames[Random.Range(0, headNames.Length)];
                 Item.category = 0;
                 Item.mana = Random.Range(50, 155);
                 // Integer bounds produce an int 2..10 that is widened to float; the float
@@ -291,17 +291,17 @@ public class ItemGenerator
 
                     // A one-in-five roll decides whether multiShots is used; otherwise the
                     // projectile does not split.
-                    int enemies = Random.Range(0, 5);
+                    int splitRoll = Random.Range(0, 5);
                     int multiShots = Random.Range(1, 4);
                     // Multi-shot gems swap the earlier damage roll for a lower one (30..54) with
                     // higher accuracy, so the split total does not simply multiply the single-shot
                     // damage.
-                    if(multiShots > 1 && enemies == 0)
+                    if(multiShots > 1 && splitRoll == 0)
                     {
                         Item.projectileAccuracy = 0.95f;
                         Item.projectileDamage = Random.Range(30, 55);
                     }
-                    Item.projectileSplit = (enemies == 0) ? multiShots : 1;
+                    Item.projectileSplit = (splitRoll == 0) ? multiShots : 1;
 
                     Item.impactNovaChance = ItemGenerator.chanceFloat(Random.Range(30, 45));
                     // Nova reuses the projectile's visual index, so this must stay after

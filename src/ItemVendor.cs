@@ -49,12 +49,12 @@ public class ItemVendor : MonoBehaviour
     {
         // Uses local time, so a clock change shifts or skips the countdown.
         System.TimeSpan difference = System.DateTime.Now.Subtract(oldRefreshDate);
-        int timeLeft = (int)difference.TotalMinutes;
-        itemRefreshText.text = "New items will be available in " + (60-timeLeft).ToString() + " minutes.";
+        int minutesPassed = (int)difference.TotalMinutes;
+        itemRefreshText.text = "New items will be available in " + (60-minutesPassed).ToString() + " minutes.";
 
         // After 60 minutes the stock is rebuilt and the timer restarts from now, not from the
         // previous mark, so missed hours do not stack.
-        if(timeLeft>=60)
+        if(minutesPassed>=60)
         {
             RefreshNewItem();
             PlayerPrefs.SetString("RefreshTime", System.DateTime.Now.ToBinary().ToString());

@@ -86,13 +86,13 @@ public class PlayerControls : MonoBehaviour
             }
         }
 
-        float horizonalMovement = CrossPlatformInputManager.GetAxis("Horizontal");
+        float horizontalMovement = CrossPlatformInputManager.GetAxis("Horizontal");
         float verticalMovement = CrossPlatformInputManager.GetAxis("Vertical");
 
 
         if (!freezeMove && !isDead)
         {
-            moveComponent.movement = new Vector3(horizonalMovement, 0, verticalMovement) * MoveSpeed;
+            moveComponent.movement = new Vector3(horizontalMovement, 0, verticalMovement) * MoveSpeed;
 
         }
         else
@@ -136,7 +136,7 @@ public class PlayerControls : MonoBehaviour
             {
                 if (CrossPlatformInputManager.GetButton("Move"))
                 {
-                    moveComponent.angle = Mathf.Atan2(horizonalMovement, verticalMovement) * Mathf.Rad2Deg;
+                    moveComponent.angle = Mathf.Atan2(horizontalMovement, verticalMovement) * Mathf.Rad2Deg;
                 }
             }
         }
