@@ -42,36 +42,36 @@ public class CharacterStats : MonoBehaviour {
 		newPlayer.ReloadDelay = playerStats.reloadSpeed;
 
 
-		List<spellLoadouts> tempList = new List<spellLoadouts> ();
+		List<spellLoadouts> loadouts = new List<spellLoadouts> ();
 		for (int i = 0; i < spells.Count; i++) {
-			spellLoadouts temp = new spellLoadouts ();
-			temp.projectileIndex = spells [i].projectileIndex;
-			temp.elementalIndex = spells [i].projectileElementalIndex;
-			temp.consumeMana = spells [i].projectileConsumeMana;
-			temp.generateMana = spells [i].projectileGenerateMana;
-			temp.projectileSpeed = spells [i].projectileSpeed;
-			temp.projectileAccuracy = spells [i].projectileAccuracy;
-			temp.ProjectileDamage = spells [i].projectileDamage;
+			spellLoadouts loadout = new spellLoadouts ();
+			loadout.projectileIndex = spells [i].projectileIndex;
+			loadout.elementalIndex = spells [i].projectileElementalIndex;
+			loadout.consumeMana = spells [i].projectileConsumeMana;
+			loadout.generateMana = spells [i].projectileGenerateMana;
+			loadout.projectileSpeed = spells [i].projectileSpeed;
+			loadout.projectileAccuracy = spells [i].projectileAccuracy;
+			loadout.ProjectileDamage = spells [i].projectileDamage;
 			// Only the exact value 1 turns piercing on; any other value leaves it off.
-			temp.Piercing = (spells [i].projectilePiercing == 1) ? true : false;
-			temp.split = spells [i].projectileSplit;
+			loadout.Piercing = spells [i].projectilePiercing == 1;
+			loadout.split = spells [i].projectileSplit;
 
-			temp.impactIndex = spells [i].impactIndex;
+			loadout.impactIndex = spells [i].impactIndex;
 
-			temp.NovaChance = spells [i].impactNovaChance;
-			temp.NovaIndex = spells [i].impactNovaIndex;
-			temp.NovaSpeed = spells [i].impactNovaSpeed;
-			temp.NovaAccuracy = spells [i].impactNovaAccuracy;
-			temp.NovaDamage = spells [i].impactNovaDamage;
+			loadout.NovaChance = spells [i].impactNovaChance;
+			loadout.NovaIndex = spells [i].impactNovaIndex;
+			loadout.NovaSpeed = spells [i].impactNovaSpeed;
+			loadout.NovaAccuracy = spells [i].impactNovaAccuracy;
+			loadout.NovaDamage = spells [i].impactNovaDamage;
 
-			temp.stunChance = spells [i].impactStunChance;
-			temp.slowChance = spells [i].impactSlowChance;
-			temp.burnChance = spells [i].impactBurnChance;
-			temp.burnDamage = spells [i].impactBurnDamage;
+			loadout.stunChance = spells [i].impactStunChance;
+			loadout.slowChance = spells [i].impactSlowChance;
+			loadout.burnChance = spells [i].impactBurnChance;
+			loadout.burnDamage = spells [i].impactBurnDamage;
 
-			tempList.Add (temp);
+			loadouts.Add (loadout);
 		}
-		newPlayer.LoadOuts = tempList;
+		newPlayer.LoadOuts = loadouts;
 
 
 

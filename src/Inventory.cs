@@ -694,8 +694,7 @@ public class Inventory
         // loaded and never cleared.
         for (int i = 0; i < 5; i++)
         {
-            item vendor = ItemGenerator.generate();
-            itemList.Add(vendor);
+            itemList.Add(ItemGenerator.generate());
         }
 
         // A single save at the end means the new stock is written all at once, after all five

@@ -105,10 +105,10 @@ public class InventoryListing : MonoBehaviour
         spellPanel.SetActive(false);
         gold.text = PlayerPrefs.GetInt("playerGold").ToString();
         gem.text = PlayerPrefs.GetInt("playerGem").ToString();
-        int temp = PlayerPrefs.GetInt("playerLoot");
-        loots.text = temp.ToString();
+        int lootCount = PlayerPrefs.GetInt("playerLoot");
+        loots.text = lootCount.ToString();
 
-        if (temp == 0)
+        if (lootCount == 0)
         {
             lootButton.color = Color.grey;
         }
@@ -273,7 +273,7 @@ public class InventoryListing : MonoBehaviour
         PlayerPrefs.SetInt("playerGem", PlayerPrefs.GetInt("playerGem") + items[currentlySelectedItem].durability);
         gem.text = PlayerPrefs.GetInt("playerGem").ToString();
 
-        int temp = items[currentlySelectedItem].category;
+        int category = items[currentlySelectedItem].category;
         
         // Indexes after the removed item shift down; listInventory rewrites every inventoryID, so
         // it must run before another selection.
@@ -285,14 +285,14 @@ public class InventoryListing : MonoBehaviour
         // Flips the state so the toggle in listInventory ends on showing this item's category.
         if (currentlySelectedCategory == 99)
         {
-            currentlySelectedCategory = temp;
+            currentlySelectedCategory = category;
         }
         else
         {
             currentlySelectedCategory = 99;
         }
         
-        listInventory(temp);
+        listInventory(category);
     }
 
     public void equip()
@@ -300,14 +300,14 @@ public class InventoryListing : MonoBehaviour
         equipButton.SetActive(false);
         unequipButton.SetActive(true);
 
-        int temp = items[currentlySelectedItem].category;
+        int category = items[currentlySelectedItem].category;
         // Equipping clears other equipped items of the same category, except category 7, where
         // several may stay equipped.
-        if (temp != 7)
+        if (category != 7)
         {
             for (int i = 0; i < items.Count; i++)
             {
-                if (items[i].category == temp)
+                if (items[i].category == category)
                 {
                     items[i].equipped = 0;
                 }
@@ -320,21 +320,21 @@ public class InventoryListing : MonoBehaviour
 
         if (currentlySelectedCategory == 99)
         {
-            currentlySelectedCategory = temp;
+            currentlySelectedCategory = category;
         }
         else
         {
             currentlySelectedCategory = 99;
         }
 
-        listInventory(temp);
+        listInventory(category);
     }
     public void unEquip()
     {
         equipButton.SetActive(true);
         unequipButton.SetActive(false);
 
-        int temp = items[currentlySelectedItem].category;
+        int category = items[currentlySelectedItem].category;
 
         items[currentlySelectedItem].equipped = 0;
         Inventory.saveToInventory(items);
@@ -342,14 +342,14 @@ public class InventoryListing : MonoBehaviour
 
         if (currentlySelectedCategory == 99)
         {
-            currentlySelectedCategory = temp;
+            currentlySelectedCategory = category;
         }
         else
         {
             currentlySelectedCategory = 99;
         }
 
-        listInventory(temp);
+        listInventory(category);
     }
 
     /// <summary>
@@ -534,46 +534,45 @@ public class InventoryListing : MonoBehaviour
         
 
 
-        int temp = PlayerPrefs.GetInt("playerLoot");
+        int lootCount = PlayerPrefs.GetInt("playerLoot");
         connectionPanel.SetActive(false);
         // The loot count is checked again because it may have changed while the download was
         // pending.
-        if (temp > 0)
+        if (lootCount > 0)
         {
-            temp--;
-            loots.text = temp.ToString();
-            PlayerPrefs.SetInt("playerLoot", temp);
+            lootCount--;
+            loots.text = lootCount.ToString();
+            PlayerPrefs.SetInt("playerLoot", lootCount);
 
-            if (temp == 0)
+            if (lootCount == 0)
             {
                 lootButton.color = Color.grey;
             }
 
-            item temp2 = ItemGenerator.generate();
+            item newItem = ItemGenerator.generate();
             lootWindow.SetActive(true);
             popupPanel.SetActive(false);
-            lootName.text = temp2.name;
-            lootImage.sprite = spriteCategory[temp2.category];
-            lootDescription.text = ItemGenerator.generateDescription(temp2);
-            lootElementBG.sprite = getBGImage(temp2);
+            lootName.text = newItem.name;
+            lootImage.sprite = spriteCategory[newItem.category];
+            lootDescription.text = ItemGenerator.generateDescription(newItem);
+            lootElementBG.sprite = getBGImage(newItem);
 
             // Loads a fresh copy from storage so the new item is appended to the saved list, then
             // listInventory reloads items from it.
-            List<item> temp3 = Inventory.loadFromInventory();
-            temp3.Add(temp2);
-            Inventory.saveToInventory(temp3);
-            int temp4 = temp2.category;
+            List<item> inventory = Inventory.loadFromInventory();
+            inventory.Add(newItem);
+            Inventory.saveToInventory(inventory);
 
             if(currentlySelectedCategory == 99)
             {
-                currentlySelectedCategory = temp4;
+                currentlySelectedCategory = newItem.category;
             }
             else
             {
                 currentlySelectedCategory = 99;
             }
 
-            listInventory(temp4);
+            listInventory(newItem.category);
         }
     }
 
@@ -634,23 +633,23 @@ public class InventoryListing : MonoBehaviour
     /// </summary>
     private Sprite getBGImage(item Item)
     {
-        int temp = 0;
+        int index = 0;
         if (Item.projectileElementalIndex == 1 || (Item.projectileElementalIndex == 0 && Item.def1 > 0 && Item.def2 == 0 && Item.def3 == 0))
         {
-            temp = 1;
+            index = 1;
         }
         else
         if (Item.projectileElementalIndex == 2 || (Item.projectileElementalIndex == 0 && Item.def1 == 0 && Item.def2 > 0 && Item.def3 == 0))
         {
-            temp = 2;
+            index = 2;
         }
 
         else
         if (Item.projectileElementalIndex == 3 || (Item.projectileElementalIndex == 0 && Item.def1 == 0 && Item.def2 == 0 && Item.def3 > 0))
         {
-            temp = 3;
+            index = 3;
         }
 
-        return elementSpriteBG[temp];
+        return elementSpriteBG[index];
     }
 }

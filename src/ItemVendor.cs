@@ -164,9 +164,9 @@ public class ItemVendor : MonoBehaviour
             vendorCard.SetActive(false);
             vendorCompare.SetActive(false);
 
-            List<item> tempList = Inventory.loadFromInventory();
-            tempList.Add(Item);
-            Inventory.saveToInventory(tempList);
+            List<item> inventory = Inventory.loadFromInventory();
+            inventory.Add(Item);
+            Inventory.saveToInventory(inventory);
 
             // 99 is passed as the category filter when the inventory list is rebuilt.
             inventoryComponent.currentlySelectedCategory = 99;

@@ -41,14 +41,14 @@ public class Projectile_DB : MonoBehaviour {
         #region NovaImpact
         for (int i = 0, c = GS.Characters[characterSetting].LoadOuts.Count; i < c; i++)
         {
-            impactProperties impact1 = new impactProperties();
-            impact1.ImpactObj = ImpactObjs[GS.Characters[characterSetting].LoadOuts[i].impactIndex];
-            impact1.manaBurn = GS.Characters[characterSetting].LoadOuts[i].ManaBurn;
-            impact1.NovaChance = GS.Characters[characterSetting].LoadOuts[i].NovaChance;
-            impact1.stunChance = GS.Characters[characterSetting].LoadOuts[i].stunChance;
-            impact1.slowChance = GS.Characters[characterSetting].LoadOuts[i].slowChance;
-            impact1.burnChance = GS.Characters[characterSetting].LoadOuts[i].burnChance;
-            impact1.burnDamage = GS.Characters[characterSetting].LoadOuts[i].burnDamage;
+            impactProperties impact = new impactProperties();
+            impact.ImpactObj = ImpactObjs[GS.Characters[characterSetting].LoadOuts[i].impactIndex];
+            impact.manaBurn = GS.Characters[characterSetting].LoadOuts[i].ManaBurn;
+            impact.NovaChance = GS.Characters[characterSetting].LoadOuts[i].NovaChance;
+            impact.stunChance = GS.Characters[characterSetting].LoadOuts[i].stunChance;
+            impact.slowChance = GS.Characters[characterSetting].LoadOuts[i].slowChance;
+            impact.burnChance = GS.Characters[characterSetting].LoadOuts[i].burnChance;
+            impact.burnDamage = GS.Characters[characterSetting].LoadOuts[i].burnDamage;
             /*Nova effect Projectile*/
             projectileProperties projectileNova = new projectileProperties();
             projectileNova.isNova = true;
@@ -56,8 +56,8 @@ public class Projectile_DB : MonoBehaviour {
             projectileNova.speed = GS.Characters[characterSetting].LoadOuts[i].NovaSpeed;
             projectileNova.accuracy = GS.Characters[characterSetting].LoadOuts[i].NovaAccuracy;
             projectileNova.damage = GS.Characters[characterSetting].LoadOuts[i].NovaDamage;
-            impact1.NovaProjectile = projectileNova;
-            impacts.Add(impact1);
+            impact.NovaProjectile = projectileNova;
+            impacts.Add(impact);
         }
 
         #endregion

@@ -122,10 +122,9 @@ public class RotateHead : MonoBehaviour {
 			if (AttackLoop > attackRate) {
 				AttackLoop = 0;
 
-				GameObject tempProjectile;
-				tempProjectile = Instantiate (projectiles.ProjectileObj, gunPoint.position, transform.rotation) as GameObject;
+				GameObject newProjectile = Instantiate (projectiles.ProjectileObj, gunPoint.position, transform.rotation) as GameObject;
 
-				tempProjectile.GetComponent<ProjectileProperty> ().initProjectile (projectiles, impact);
+				newProjectile.GetComponent<ProjectileProperty> ().initProjectile (projectiles, impact);
 
 			}
 		}
