@@ -281,8 +281,7 @@ public class AI : MonoBehaviour
 
     void FixedUpdate()
     {
-        // Single & does not short-circuit; the result matches && for these bools.
-        if (movable && !stunned &!isDead)
+        if (movable && !stunned && !isDead)
         {
             moveComponent.movement = (TargetPos - transform.position).normalized *speed;
         }

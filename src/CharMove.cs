@@ -22,9 +22,7 @@ public class CharMove : MonoBehaviour
         RB = GetComponent<Rigidbody>();
         Anim = GetComponent<Animator>();
         
-        // Player input speed is divided by 4 for the animator, presumably to map its speed onto
-        // the same blend range.
-        isPlayer = tag == "Player" ? true : false;
+        isPlayer = tag == "Player";
     }
 
     void FixedUpdate()
@@ -35,6 +33,8 @@ public class CharMove : MonoBehaviour
         transform.position = new Vector3(transform.position.x, 0, transform.position.z);
         
         float moveSpeed = movement.magnitude;
+        // Player input speed is divided by 4 for the animator, to map its speed onto the same
+        // blend range.
         if(isPlayer)
         {
             moveSpeed = moveSpeed / 4;

@@ -16,28 +16,26 @@ public class CompareItem : MonoBehaviour {
 	/// panel is left unchanged. The list passed in is used directly, not copied.
 	/// </summary>
 	public void compareWindow(List<item> items, int currentlySelectedItem) {
-		List<item> tempItems = new List<item>();
-		tempItems = items;
-		int category = tempItems [currentlySelectedItem].category;
-		for (int i = 0; i < tempItems.Count; i++) {
-			if ((tempItems [i].category == category) && (tempItems [i].equipped == 1)) {
+		int category = items [currentlySelectedItem].category;
+		for (int i = 0; i < items.Count; i++) {
+			if ((items [i].category == category) && (items [i].equipped == 1)) {
 				// For spells, collects every equipped spell so the player can cycle through them,
 				// restarting at the first.
 				if (category == 7){
 					compareSpellSwitch.SetActive(true);
 					spells.Clear();
 					selectedSpell = 0;
-					for(int j = 0; j < tempItems.Count; j++){
-						if(tempItems[j].category == 7 && tempItems[j].equipped == 1){
-							spells.Add(tempItems[j]);
+					for(int j = 0; j < items.Count; j++){
+						if(items[j].category == 7 && items[j].equipped == 1){
+							spells.Add(items[j]);
 						}
 					}
 				}
 				transform.FindChild("itemIcon").gameObject.SetActive (true);
 				transform.FindChild("itemIcon").GetComponent<Image>().sprite = spriteCategory [category];
-				itemName.text = tempItems [i].name;
-				itemDescription.text = ItemGenerator.generateDescription(tempItems [i]);
-				lootElementBG.sprite = getBGImage(tempItems[i]);
+				itemName.text = items [i].name;
+				itemDescription.text = ItemGenerator.generateDescription(items [i]);
+				lootElementBG.sprite = getBGImage(items[i]);
 				break;
 			}
 		}

@@ -14,13 +14,13 @@ public class FloatingText : MonoBehaviour {
 	private float currentScale;
 	private float lerp = 0;
 	private int state = 0;
-	private RectTransform RectTransform;
+	private RectTransform rectTransform;
 
 	void Start()
 	{
-		RectTransform = GetComponent<RectTransform> ();
+		rectTransform = GetComponent<RectTransform> ();
 		text = GetComponent<Text> ();
-		defaultScale = RectTransform.localScale.x;
+		defaultScale = rectTransform.localScale.x;
 		currentScale = defaultScale;
 	}
 
@@ -28,7 +28,7 @@ public class FloatingText : MonoBehaviour {
 	{
 		lerp += Time.deltaTime;
 
-		RectTransform.localPosition = new Vector3(0, Mathf.Lerp(RectTransform.localPosition.y, RectTransform.localPosition.y + floatDistance, lerp),0);
+		rectTransform.localPosition = new Vector3(0, Mathf.Lerp(rectTransform.localPosition.y, rectTransform.localPosition.y + floatDistance, lerp),0);
 
 		// Grows to animateScale over the first 0.1 s, shrinks back by 0.3 s, and after that only
 		// fades.
@@ -45,7 +45,7 @@ public class FloatingText : MonoBehaviour {
 
 		}
 
-		RectTransform.localScale = new Vector3 (currentScale, currentScale, 1);
+		rectTransform.localScale = new Vector3 (currentScale, currentScale, 1);
 
 		if (state == 2) {
 			text.CrossFadeAlpha(0, 0.15f, false);

@@ -152,7 +152,7 @@ public class GameSetting : MonoBehaviour {
 			lootsCollected [i].text = itemloots.ToString ();
 		}
 
-		KillProgress.fillAmount = (float)currentKills / (float)maxTotal;
+		KillProgress.fillAmount = (float)currentKills / maxTotal;
 
 		spawnTimer += Time.deltaTime;
 		// A spawn needs all of these together: the interval has elapsed, there is room on the

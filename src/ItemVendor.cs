@@ -89,7 +89,7 @@ public class ItemVendor : MonoBehaviour
         }
 
         // Panel height grows by 119.5 per item plus a 50 padding: 3 items give 408.5.
-        inventoryPanel.sizeDelta = new Vector2(604,((VendorItems.Count * 119.5f) + 51) - 1);
+        inventoryPanel.sizeDelta = new Vector2(604, (VendorItems.Count * 119.5f) + 50);
     }
 
     public void vendorStatWindow(int index)

@@ -7,9 +7,8 @@ public class UIScaler : MonoBehaviour {
 
 	void Start()
 	{
-		// Font size is 10% of the screen width, e.g. 1080 px gives 108.
-		int fontSize = (int)(0.1f * Screen.width);
 		text = GetComponent<Text> ();
-		text.fontSize = fontSize;
+		// Font size is 10% of the screen width, e.g. 1080 px gives 108.
+		text.fontSize = (int)(0.1f * Screen.width);
 	}
 }
