@@ -193,7 +193,7 @@ public class GameSetting : MonoBehaviour {
 		// Notifications are queued and released one at a time, at most one every 0.25 s, so
 		// messages raised together do not overlap.
 		if (notification.Count > 0 && showNotification) {
-			GameObject label = Instantiate(floatingText, canvas.transform.localPosition + new Vector3(0f,0f,0f), Quaternion.identity) as GameObject;
+			GameObject label = Instantiate(floatingText, canvas.transform.localPosition, Quaternion.identity) as GameObject;
 			label.transform.SetParent(canvas.transform);
 			label.GetComponent<Text>().text = notification[0];
 			notification.RemoveAt(0);

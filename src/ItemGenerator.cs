@@ -261,8 +261,8 @@ public class ItemGenerator
 
                 // Gems split into two builds: type A spends mana and may split or nova; type B
                 // generates mana and may pierce, stun or slow.
-                int main = Random.Range(0,2);
-                if(main == 0) //TYPE A
+                int build = Random.Range(0,2);
+                if(build == 0) //TYPE A
                 {
                     Item.projectileConsumeMana = Random.Range(30, 40);
 
